@@ -40,6 +40,24 @@ namespace FitIt2D
             
             // Subscribe
             boardMovement.OnALayoutFinishMoving += OnALayoutFinishMovingHandle;
+            BoardSpawner.FinishSpawnerMovable += StartCountDown;
+            miscSetting.CountDownTimer.OnTimeOut += () =>
+            {
+                // Running out of time fails the board the same way as a failed move.
+                if (GameManager.Instance.GameState == GameState.Playing)
+                    StartCoroutine(CallBoardFailedEvent());
+            };
+        }
+
+        protected virtual void OnDestroy()
+        {
+            BoardSpawner.FinishSpawnerMovable -= StartCountDown;
+        }
+
+        private void StartCountDown(bool isBoardReady)
+        {
+            if (isBoardReady)
+                miscSetting.CountDownTimer.StartCountDown(boardSetting.BoardLevels[boardLevelsIndex].TotalTime, miscSetting.TimeSlider);
         }
 
         public void StartNewGame()
@@ -48,6 +66,13 @@ namespace FitIt2D
             // from the last level reached.
             nextLevelCountDown = boardSetting.BoardLevels[boardLevelsIndex].Length;
             OnNextBoardRequest.Invoke(boardSetting.BoardLevels[boardLevelsIndex]);
+
+            // The tutorial opens on the first game only.
+            if (!PlayerPrefs.HasKey(miscSetting.FirstTimePlayKey))
+            {
+                miscSetting.TutorialPanel.SetActive(true);
+                PlayerPrefs.SetInt(miscSetting.FirstTimePlayKey, 0);
+            }
         }
 
 
@@ -74,6 +99,7 @@ namespace FitIt2D
                     break;
                 }
                 case TileMovement.MoveType.Fail:
+                    miscSetting.CountDownTimer.StopCountDown();
                     StartCoroutine(CallBoardFailedEvent());
                     break;
             }
@@ -96,7 +122,14 @@ namespace FitIt2D
             }
 
             // Reached only when every centre cell is filled.
+            miscSetting.CountDownTimer.StopCountDown();
             nextLevelCountDown--;
+
+            if (UnityEngine.Random.value < miscSetting.CoinSpawnRate)
+            {
+                Instantiate(miscSetting.CoinPrefab, board.MidFirstPos + Vector2.one * (board.LayoutGroupSize / 2), Quaternion.identity);
+                CoinManager.Instance.AddCoins(miscSetting.RewardAmout);
+            }
 
             // After the last level, the index stays put and that level repeats. Its count keeps
             // falling below zero, so it never hits zero again.
