@@ -16,6 +16,8 @@ public static class GameScene
 
     public static void Load()
     {
+        Screen.width = 1080;
+        Screen.height = 1920;
         EngineHost.AddScene(Name, Build);
         EngineHost.LoadScene(Name);
     }

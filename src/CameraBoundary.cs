@@ -9,7 +9,7 @@ namespace FitIt2D
     {
         private Camera ViewCamera => GetComponent<Camera>();
 
-        public float Height => ViewCamera.orthographicSize * 2;
+        private float Height => ViewCamera.orthographicSize * 2;
         public float Width => Height * ViewCamera.aspect;
         public float Left => transform.position.x - Width / 2;
         public float Top => transform.position.y + Height / 2;

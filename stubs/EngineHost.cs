@@ -60,13 +60,13 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            foreach (var behaviour in Behaviours().Where(b => !b.started))
+            foreach (var behaviour in Behaviours().Where(b => !b.started && IsLive(b)))
             {
                 behaviour.started = true;
-                if (IsLive(behaviour)) Call(behaviour, "Start");
+                Call(behaviour, "Start");
             }
-            foreach (var behaviour in Behaviours().Where(b => b.started))
-                if (IsLive(behaviour)) Call(behaviour, "Update");
+            foreach (var behaviour in Behaviours().Where(b => b.started && IsLive(b)))
+                Call(behaviour, "Update");
             foreach (var routine in routines.ToList())
                 if (frame > routine.frame && Time.time >= routine.until) Step(routine);
             foreach (var entry in doomed.Where(d => d.time <= Time.time).ToList())
@@ -82,11 +82,13 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<GameObject> All() => roots.ToList().SelectMany(Tree);
+        internal static IEnumerable<GameObject> All() => roots.ToList().SelectMany(root => Tree(root));
 
-        private static IEnumerable<GameObject> Tree(GameObject root)
+        private static IEnumerable<GameObject> Tree(GameObject root, bool activeOnly = false)
         {
-            return new[] { root }.Concat(root.transform.children.ToList().SelectMany(child => Tree(child.gameObject)));
+            return new[] { root }.Concat(root.transform.children.ToList()
+                .Where(child => !activeOnly || child.gameObject.activeSelf)
+                .SelectMany(child => Tree(child.gameObject, activeOnly)));
         }
 
         private static List<MonoBehaviour> Behaviours()
@@ -115,7 +117,7 @@ namespace UnityEngine
 
         internal static void Disable(GameObject root)
         {
-            foreach (var behaviour in Tree(root).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            foreach (var behaviour in Tree(root, true).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
                 if (behaviour.awoken && behaviour.enabled) Call(behaviour, "OnDisable");
         }
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -19,8 +18,6 @@ namespace UnityEngine
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3
@@ -31,7 +28,6 @@ namespace UnityEngine
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-        public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
@@ -67,9 +63,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random random = new System.Random();
+        private static readonly System.Random random = new System.Random();
 
-        public static void InitState(int seed) => random = new System.Random(seed);
         public static float value => (float)random.NextDouble();
         public static int Range(int min, int max) => random.Next(min, max);
     }
@@ -81,8 +76,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1080;
-        public static int height { get; set; } = 1920;
+        public static int width { get; set; }
+        public static int height { get; set; }
     }
 
     /// <summary>
@@ -120,7 +115,6 @@ namespace UnityEngine
         public TextAsset(byte[] bytes) { this.bytes = bytes; }
 
         public byte[] bytes { get; }
-        public string text => Encoding.UTF8.GetString(bytes);
     }
 
     public static class Resources

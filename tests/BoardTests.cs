@@ -93,7 +93,8 @@ public class BoardTests
     [Fact]
     public void EachStepPlaysItsSound()
     {
-        var output = Game.Play(Rules) + Game.Output("tap top", "tap right", "wait 2", "click GameOver", "shop 1");
+        // The failed move comes late enough that the time would run out during the game-over delay.
+        var output = Game.Play(Rules) + Game.Output("wait 8.5", "tap top", "tap right", "wait 2", "click GameOver", "shop 1");
 
         Assert.Equal(new[] { "oneBoardClear", "background (loop)", "oneMove", "oneMove", "gameOver", "gameOver", "click" },
             output.Split('\n').Where(line => line.StartsWith("[sound] ")).Select(line => line.Substring(8).Trim()));
