@@ -28,12 +28,8 @@ public static class GameScene
     public static T Set<T>(T target, params object[] fields)
     {
         for (int i = 0; i < fields.Length; i += 2)
-        {
-            var type = target.GetType();
-            while (type.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
-                type = type.BaseType;
-            type.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, fields[i + 1]);
-        }
+            target.GetType().GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .SetValue(target, fields[i + 1]);
         return target;
     }
 
