@@ -77,7 +77,7 @@ namespace FitIt2D
                 Debug.LogError("Detected a negative price in this ShopItem: " + name);
             }
 
-            if (playerPrefsKey == null)
+            if (string.IsNullOrEmpty(playerPrefsKey))
             {
                 Debug.LogWarning("You haven't set the PlayerPrefsKey in this ShopItem: " + name);
             }
