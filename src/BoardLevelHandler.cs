@@ -115,8 +115,7 @@ namespace FitIt2D
             {
                 for (int j = 0; j < column; j++)
                 {
-                    var checkGrid = allGrid[i, j];
-                    if (!checkGrid)
+                    if (!allGrid[i, j])
                         return;
                 }    
             }
