@@ -10,10 +10,8 @@ public class AdManager : MonoBehaviour
 
 	public void Inter()
 	{
-			bool interReady = Advertising.IsInterstitialAdReady();
-
 			// When no ad is loaded, nothing shows and the call is dropped.
-			if (interReady)
+			if (Advertising.IsInterstitialAdReady())
 			{
 				Advertising.ShowInterstitialAd();
 			}
@@ -22,9 +20,7 @@ public class AdManager : MonoBehaviour
 
 	public void Reward()
 	{
-			bool rewardReady = Advertising.IsRewardedAdReady();
-
-			if (rewardReady)
+			if (Advertising.IsRewardedAdReady())
 			{
 				Advertising.ShowRewardedAd();
 			}
